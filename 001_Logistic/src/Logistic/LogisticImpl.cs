@@ -413,7 +413,6 @@ namespace Logistic
 			outputStats.terminationStats.toleranceStats.tolerance				= minimizer.getActualFTol();
 			outputStats.terminationStats.toleranceStats.terminatedOnTolerance	= minimizer.isStoppedOnFTol();
 
-			codes = modelCodes;
 			return (codes==null? MethodReturnCodes.Success : MethodReturnCodes.WarningsOccurred);
 		}
 
@@ -510,7 +509,6 @@ namespace Logistic
 			outputStats.terminationStats.iterationStats.terminatedOnMaxIterations	= minimizer.isStoppedOnMaxIterations();
 			outputStats.terminationStats.toleranceStats.tolerance				= minimizer.getActualFTol();
 			outputStats.terminationStats.toleranceStats.terminatedOnTolerance	= minimizer.isStoppedOnFTol();
-			codes = modelCodes;
 			return (codes==null? MethodReturnCodes.Success : MethodReturnCodes.WarningsOccurred);
 
 		}
@@ -656,11 +654,11 @@ namespace Logistic
 			{
 				list.Add(ErrorWarningCodes.VarianceModelUnitsIllegalValue);
 			}
-			if (varianceModelParams.concAxisTransform != AxisTransforms.no && varianceModelParams.concAxisTransform != AxisTransforms.logarithmic)
+			if (varianceModelParams.concAxisTransform != AxisTransforms.linear && varianceModelParams.concAxisTransform != AxisTransforms.logarithmic)
 			{
 				list.Add(ErrorWarningCodes.ConcAxisTransformIllegalValue);
 			}
-			if (varianceModelParams.varAxisTransform != AxisTransforms.no && varianceModelParams.varAxisTransform != AxisTransforms.logarithmic)
+			if (varianceModelParams.varAxisTransform != AxisTransforms.linear && varianceModelParams.varAxisTransform != AxisTransforms.logarithmic)
 			{
 				list.Add(ErrorWarningCodes.VarAxisTransformIllegalValue);
 			}
@@ -674,9 +672,9 @@ namespace Logistic
 			// a.
 			if (varianceModelParams.varAxisUnits	== VarianceAxisUnits.variance)
 			{
-				if (varianceModelParams.varAxisTransform == AxisTransforms.no)
+				if (varianceModelParams.varAxisTransform == AxisTransforms.linear)
 				{
-					if (varianceModelParams.concAxisTransform == AxisTransforms.no)
+					if (varianceModelParams.concAxisTransform == AxisTransforms.linear)
 					{
 						varianceModel	= new LinearVarianceModel(varianceModelParams.a, varianceModelParams.b);
 					}
@@ -687,7 +685,7 @@ namespace Logistic
 				}
 				else if (varianceModelParams.varAxisTransform == AxisTransforms.logarithmic)
 				{
-					if (varianceModelParams.concAxisTransform == AxisTransforms.no)
+					if (varianceModelParams.concAxisTransform == AxisTransforms.linear)
 					{
 						if (varianceModelParams.a<=0)
 						{
@@ -709,9 +707,9 @@ namespace Logistic
 			}
 			else if (varianceModelParams.varAxisUnits	== VarianceAxisUnits.cv)
 			{
-				if (varianceModelParams.varAxisTransform == AxisTransforms.no)
+				if (varianceModelParams.varAxisTransform == AxisTransforms.linear)
 				{
-					if (varianceModelParams.concAxisTransform == AxisTransforms.no)
+					if (varianceModelParams.concAxisTransform == AxisTransforms.linear)
 					{
 						varianceModel	= new LinearCvModel(varianceModelParams.a, varianceModelParams.b);
 					}
@@ -722,7 +720,7 @@ namespace Logistic
 				}
 				else if (varianceModelParams.varAxisTransform == AxisTransforms.logarithmic)
 				{
-					if (varianceModelParams.concAxisTransform == AxisTransforms.no)
+					if (varianceModelParams.concAxisTransform == AxisTransforms.linear)
 					{
 						if (varianceModelParams.a<=0)
 						{
