@@ -78,10 +78,11 @@ namespace AssayXmlLoader
 
       	
          XmlTextReader r = new XmlTextReader( xmlFilePath );
-         // With no resolver, external entities and references are not fetched while reading.
+         // With no resolver, external entities and references are not fetched while reading; the
+         // validating reader needs one, or it never looks its schema collection up.
          r.XmlResolver = null;
          vr = new XmlValidatingReader( r );
-         vr.XmlResolver = null;
+         vr.XmlResolver = new XmlUrlResolver();
          vr.Schemas.Add( sc );
 
 
