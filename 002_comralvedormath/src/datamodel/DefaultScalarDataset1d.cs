@@ -127,7 +127,19 @@ namespace com.ralvedor.math.datamodel
 			this.replicates = replicates;
 		}
 		
+		/// <summary>
+		/// Reads one "weight x y" line per point, as dataToString writes them, until the reader ends.
+		/// </summary>
 		public void readData(System.IO.StreamReader reader) {
+			System.Collections.ArrayList points = new System.Collections.ArrayList();
+			string line;
+			while ((line = reader.ReadLine()) != null) {
+				string[] fields = line.Split(' ');
+				points.Add(new DefaultScalarModelpoint1d(double.Parse(fields[0]), double.Parse(fields[1]), double.Parse(fields[2])));
+			}
+			ScalarModelpoint1d[] newData = (ScalarModelpoint1d[]) points.ToArray(typeof(ScalarModelpoint1d));
+			setData(newData);
+			setReplicates(ScalarDataset1dOps.ComputeReplicates(newData));
 		}
 	}
 }

@@ -128,9 +128,9 @@ namespace com.ralvedor.math.minimize {
 					break;
 				}
 				int previousSuccessCount = requiredFNotZeroCount;
-				// Success means the change fell within requiredFTol times the current function
-				// value; the threshold scales with prevF.
-				if (ftol <= getRequiredFTol()*prevF) {
+				// Success means the change fell within requiredFTol times the size of the current
+				// function value; the threshold scales with |prevF|.
+				if (ftol <= getRequiredFTol()*System.Math.Abs(prevF)) {
 					requiredFNotZeroCount++;
 				}
 				// Tested against the count before this iteration, so stopping needs one more

@@ -65,7 +65,7 @@ namespace com.ralvedor.math.minimize {
 		public abstract void minimize();
 
 		/// <summary>
-		/// FTol is relative: it is compared against requiredFTol times the current function value.
+		/// FTol is relative: it is compared against requiredFTol times the size of the current function value.
 		/// </summary>
 		private double requiredFTol = MathUtils.getDoublePrecision();
 		/// <summary>

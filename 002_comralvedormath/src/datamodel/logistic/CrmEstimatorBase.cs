@@ -154,7 +154,7 @@ namespace com.ralvedor.math.datamodel.logistic {
                     ScalarModelpoint1d min = ScalarDataset1dOps.min(dataset);
                     if (d >= min.getY()) return false;
                 } else {
-                    if (crm.m <= 0) return false;
+                    if (crm.m >= 0) return false;
                     double a = crm.c;
                     ScalarModelpoint1d max = ScalarDataset1dOps.max(dataset);
                     if (a <= max.getY()) return false;

@@ -49,11 +49,10 @@ namespace com.ralvedor.math.datamodel.logistic
 			int halfPoints = (int)Math.Floor( numberOfPoints/2d );
 			ScalarModelpoint1d[] points = sortedSet.getData();
 			
-			// For 7 points halfPoints is 3 and indexHalf 4, so the first loop checks indexes 1 to
+			// For 7 points halfPoints is 3 and indexHalf 4, so the first loop checks indexes 0 to
 			// 3 and the second 3 to 6; the middle point counts on both sides.
 			int indexHalf = (numberOfPoints%2 == 0) ? halfPoints : halfPoints+1;
-			// Starts at 1, so the lowest-x point is never counted.
-			for (numberOfPointsOnFarSide = 1; numberOfPointsOnFarSide<indexHalf; numberOfPointsOnFarSide++)
+			for (numberOfPointsOnFarSide = 0; numberOfPointsOnFarSide<indexHalf; numberOfPointsOnFarSide++)
 				if (((ScalarDatapoint1d)points[numberOfPointsOnFarSide]).getY() > medianResponse)
 					numberOfPointsBelowA++;
 				

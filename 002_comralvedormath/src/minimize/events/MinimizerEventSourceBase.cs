@@ -19,14 +19,14 @@ namespace com.ralvedor.math.minimize.events
         }
 
 		/// <summary>
-		/// Does nothing while events are disabled. A listener that adds or removes listeners during
-		/// dispatch changes the table while it is being enumerated, which throws.
+		/// Does nothing while events are disabled. Events go to a copy of the listeners taken at the
+		/// start, so a listener may add or remove listeners during dispatch.
 		/// </summary>
 		public virtual void  fireMinimizerEvent(MinimizerEvent minimizerEvent)
 		{
             if (isEventsEnabled())
             {
-                foreach (MinimizerListener l in listenerSet.Keys)
+                foreach (MinimizerListener l in new System.Collections.ArrayList(listenerSet.Keys))
                 {
                     if (l != null)
                     {
