@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Xml.Schema;
@@ -71,6 +72,44 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AnEmptyElementAndSpreadResponsesLoadAsTheyRead()
+		{
+			string modelType;
+			ControlParams control;
+			Logistic5PLParamConstraints c;
+			VarianceModel vm;
+			Datapoint[] points = Load(Variant("<assayName>[^<]*</assayName>", "<assayName/>", "51 53", "\n 51   53\t"), out modelType, out control, out c, out vm);
+			Assert.Equal("5pl", modelType);
+			AssertInterval(c.g, true, 0.2, true, 5);
+			Assert.Equal(new double[] { 90, 92, 51, 53, 12, 10 }, Array.ConvertAll(points, p => p.response));
+		}
+
+		[Fact]
+		public void NumbersReadTheSameUnderACommaDecimalCulture()
+		{
+			CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+			comma.NumberFormat.NumberDecimalSeparator = ",";
+			comma.NumberFormat.NumberGroupSeparator = ".";
+			CultureInfo before = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = comma;
+			try
+			{
+				string modelType;
+				ControlParams control;
+				Logistic5PLParamConstraints c;
+				VarianceModel vm;
+				Datapoint[] points = Load(FivePLFile, out modelType, out control, out c, out vm);
+				AssertInterval(c.c, true, 0.01, true, 1000);
+				Assert.Equal(0.05, vm.a);
+				Assert.Equal(new double[] { 1, 1, 10, 10, 100, 100 }, Array.ConvertAll(points, p => p.concentration));
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = before;
+			}
+		}
+
+		[Fact]
 		public void A4PLAssayHasAnInactiveGOfOne()
 		{
 			string modelType;
@@ -120,6 +159,11 @@ namespace Tests
 			XmlValidationEventArgs error = Assert.Single(events);
 			Assert.Equal(XmlSeverityType.Error, error.Severity);
 			Assert.Contains("invalid child element 'extra'", error.Message);
+
+			// With no subscriber the problem is passed over and the file still loads.
+			loader = new XmlLoader(Variant("<assayName>", "<extra>1</extra><assayName>"), Schema);
+			loader.Load();
+			Assert.Equal("Test 5pl", loader.AssayName);
 		}
 	}
 }

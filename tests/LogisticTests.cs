@@ -74,6 +74,14 @@ namespace Tests
 			Assert.Equal(MethodReturnCodes.Success, logistic.InverseLogistic5PL(response, 100, 1.5, 10, 2, 0.7, out concentration, out codes));
 			Assert.Null(codes);
 			Assert.Equal(3, concentration, 9);
+
+			// A rising curve, a below d, inverts too.
+			logistic.Logistic4PL(3, 2, 1.5, 10, 100, out response, out codes);
+			Assert.Equal(MethodReturnCodes.Success, logistic.InverseLogistic4PL(response, 2, 1.5, 10, 100, out concentration, out codes));
+			Assert.Equal(3, concentration, 9);
+			logistic.Logistic5PL(3, 2, 1.5, 10, 100, 0.7, out response, out codes);
+			Assert.Equal(MethodReturnCodes.Success, logistic.InverseLogistic5PL(response, 2, 1.5, 10, 100, 0.7, out concentration, out codes));
+			Assert.Equal(3, concentration, 9);
 		}
 
 		[Fact]
@@ -123,7 +131,7 @@ namespace Tests
 		{
 			double value;
 			int[] codes;
-			Assert.Equal(MethodReturnCodes.ErrorsOccurred, logistic.Logistic4PL(0, 100, 1, 0, 2, out value, out codes));
+			Assert.Equal(MethodReturnCodes.ErrorsOccurred, logistic.Logistic4PL(-1, 100, 1, 0, 2, out value, out codes));
 			Assert.Equal(new[] { -3, -1 }, codes);
 			Assert.Equal(0, value);
 			Assert.Equal(MethodReturnCodes.Success, logistic.Logistic5PL(0, 100, 1, 10, 2, 1, out value, out codes));
@@ -133,6 +141,8 @@ namespace Tests
 
 			Assert.Equal(MethodReturnCodes.ErrorsOccurred, logistic.InverseLogistic4PL(101, 100, 1, 0, 2, out value, out codes));
 			Assert.Equal(new[] { -4, -1 }, codes);
+			Assert.Equal(MethodReturnCodes.ErrorsOccurred, logistic.InverseLogistic4PL(1, 2, 1, 10, 100, out value, out codes));
+			Assert.Equal(new[] { -4 }, codes);
 			Assert.Equal(MethodReturnCodes.Success, logistic.InverseLogistic4PL(100, 100, 1, 10, 2, out value, out codes));
 			Assert.Equal(MethodReturnCodes.ErrorsOccurred, logistic.InverseLogistic5PL(1, 100, 1, 10, 2, -1, out value, out codes));
 			Assert.Equal(new[] { -4, -2 }, codes);

@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Xml.Schema;
 using System.Collections;
+using System.Globalization;
 using System.Runtime.CompilerServices;
 
 using  com.ralvedor.math.geometry2d;
@@ -35,7 +36,7 @@ namespace AssayXmlLoader
       }
 
       /// <summary>
-      /// Null until a subscriber is added; a validation event with no subscriber would throw here.
+      /// Null until a subscriber is added; a validation event with no subscriber is passed over.
       /// </summary>
       XmlLoader.XmlValidationEventHandler h;
       /// <summary>
@@ -44,7 +45,10 @@ namespace AssayXmlLoader
       /// </summary>
       void ValidationHandler(object sender, ValidationEventArgs args)
       {
-         h(sender, new XmlValidationEventArgs(args));
+         if( h != null )
+         {
+            h(sender, new XmlValidationEventArgs(args));
+         }
       }
 
       public event XmlLoader.XmlValidationEventHandler XmlValidationEventSource
@@ -185,9 +189,12 @@ namespace AssayXmlLoader
             switch( vr.NodeType )
             {
                case XmlNodeType.Element:
-                  // Only start tags push; an empty element such as <x/> produces no EndElement, so
-                  // it would leave its name on the stack and shift every later path.
-                  stack.Push( vr.LocalName );
+                  // An empty element such as <x/> produces no EndElement, so only start tags
+                  // that will be closed push.
+                  if( !vr.IsEmptyElement )
+                  {
+                     stack.Push( vr.LocalName );
+                  }
                break;
                case XmlNodeType.Text:
 
@@ -320,9 +327,8 @@ namespace AssayXmlLoader
                   else if( name.Equals( doubleResponsesName ) )
                   {
                      doubleResponses = vr.Value;
-                     // Consecutive delimiters give empty strings, which would later fail
-                     // double.Parse.
-                     string[] responses = doubleResponses.Split( delimiters );
+                     // Consecutive, leading or trailing delimiters give no empty strings.
+                     string[] responses = doubleResponses.Split( delimiters, StringSplitOptions.RemoveEmptyEntries );
                      // Relies on the concentration element coming before its responses; with none
                      // seen yet the key is null and the indexer throws.
                      ArrayList responseList = (ArrayList)pointHash[ doubleConcentration ];
@@ -338,6 +344,7 @@ namespace AssayXmlLoader
 
             }
          }
+         vr.Close( );
 
 
          // Runs only after the whole document has been read, so element order in the file does not
@@ -348,7 +355,7 @@ namespace AssayXmlLoader
 
       /// <summary>
       /// Picks one of eight models from units (variance or cv) and the two axis transforms; any
-      /// other combination returns null.
+      /// other combination is an unknown variance model type.
       /// </summary>
       private com.ralvedor.math.variancemodel.VarianceModel makeVarianceModel( string varModelUnits, string varModelConcAxisTransform, string varModelVarAxisTransform, string varModelParameterA, string varModelParameterB )
       {
@@ -363,8 +370,8 @@ namespace AssayXmlLoader
 
          // Parsed before the names are checked, so a missing or non-numeric parameter throws even
          // when the model type is unknown.
-         double varModelParameterADouble = double.Parse( varModelParameterA );
-         double varModelParameterBDouble = double.Parse( varModelParameterB );
+         double varModelParameterADouble = double.Parse( varModelParameterA, CultureInfo.InvariantCulture );
+         double varModelParameterBDouble = double.Parse( varModelParameterB, CultureInfo.InvariantCulture );
 
 
          if( varModelUnits == varianceName )
@@ -408,6 +415,10 @@ namespace AssayXmlLoader
                varianceModel = new PowerLawCvModel( varModelParameterADouble, varModelParameterBDouble );
             }
          }
+         if( varianceModel == null )
+         {
+            throw new LogisticModelException( "Unknown variance model type." );
+         }
 
          return varianceModel;
       }
@@ -443,7 +454,7 @@ namespace AssayXmlLoader
             foreach( string key in points.Keys )
             {
                double conc;
-               conc = double.Parse( key );
+               conc = double.Parse( key, CultureInfo.InvariantCulture );
                int j = 0;
 
 
@@ -453,7 +464,7 @@ namespace AssayXmlLoader
                foreach( string response in modelpointList )
                {
 
-                  double resp = double.Parse( response );
+                  double resp = double.Parse( response, CultureInfo.InvariantCulture );
 
 
                   // Weight is the inverse of the variance the model predicts at that point; a
@@ -471,8 +482,7 @@ namespace AssayXmlLoader
             DefaultScalarDataset1d sortedData = (DefaultScalarDataset1d)ScalarDataset1dOps.sort( data, new com.ralvedor.math.datamodel.XComparator() );
 
 
-            // Only "4pl" and "5pl" are recognised; any other value leaves curveModel null for the
-            // setData call below.
+            // Only "4pl" and "5pl" are recognised; any other value is an unknown curve model type.
             if( modelType == "4pl" )
             {
                FourPLModel m = new FourPLModel();
@@ -489,6 +499,10 @@ namespace AssayXmlLoader
                FivePLModel m = new FivePLModel();
                m.Constraints = make5PLConstraints( aConstraint, bConstraint, cConstraint, dConstraint, gConstraint );
                curveModel = m;
+            }
+            else
+            {
+               throw new LogisticModelException( "Unknown curve model type" );
             }
             // Data is set after the constraints, on the sorted copy.
             curveModel.setData(sortedData);
@@ -547,8 +561,8 @@ namespace AssayXmlLoader
              conLoActive = false;
          }
 
-         double ci_lo = double.Parse(constraintStrings.lo);
-         double ci_hi = double.Parse(constraintStrings.hi);
+         double ci_lo = double.Parse(constraintStrings.lo, CultureInfo.InvariantCulture);
+         double ci_hi = double.Parse(constraintStrings.hi, CultureInfo.InvariantCulture);
 
          return new IntervalConstraint(conLoActive, conHiActive, ci_lo, ci_hi);
       }

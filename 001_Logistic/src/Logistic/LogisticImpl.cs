@@ -119,7 +119,7 @@ namespace Logistic
 		}
 
 		/// <summary>
-		/// On error concentration stays 0. The response must lie in the closed range from d to a.
+		/// On error concentration stays 0. The response must lie in the closed range between a and d.
 		/// </summary>
 		public MethodReturnCodes InverseLogistic4PL(double response, double a, double b, double c, double d, out double concentration, out int[] codes)
 		{
@@ -176,8 +176,8 @@ namespace Logistic
 			ArrayList	list = null;
 			int[] codes = null;
 
-			// Zero concentration is rejected here as well as negative values.
-			if (concentration <= 0)
+			// Only strictly negative concentrations are rejected, as in the 5PL checks.
+			if (concentration < 0)
 			{
 				list = (list==null ? new ArrayList() : list);
 				list.Add(ErrorWarningCodes.ConcentrationsNegative);
@@ -195,8 +195,8 @@ namespace Logistic
 		}
 
 		/// <summary>
-		/// Only c and the response range are checked. The range test reads d as the lower bound and
-		/// a as the upper bound.
+		/// Only c and the response range are checked. The range runs from the smaller of a and d to
+		/// the larger, so rising and falling curves both pass.
 		/// </summary>
 		private int[] detectErrorsInInverseLogistic4PL(double response, double a, double b, double c, double d)
 		{
@@ -204,7 +204,7 @@ namespace Logistic
 			int[] codes = null;
 
 			// Bounds are inclusive, so a response exactly equal to a or d passes.
-			if (response < d || response > a)
+			if (response < System.Math.Min(a, d) || response > System.Math.Max(a, d))
 			{
 				list = (list==null ? new ArrayList() : list);
 				list.Add(ErrorWarningCodes.ResponseNotBetweenParametersAandD);
@@ -257,7 +257,7 @@ namespace Logistic
 			ArrayList	list = null;
 			int[] codes = null;
 
-			if (response < d || response > a)
+			if (response < System.Math.Min(a, d) || response > System.Math.Max(a, d))
 			{
 				list = (list==null ? new ArrayList() : list);
 				list.Add(ErrorWarningCodes.ResponseNotBetweenParametersAandD);

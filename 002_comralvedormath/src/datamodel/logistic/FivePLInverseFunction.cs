@@ -32,7 +32,7 @@ namespace com.ralvedor.math.datamodel.logistic
 			if (g <= 0 || c <= 0)      return double.NaN;
 			// Only responses between the two asymptotes have a real inverse; anything outside
 			// returns NaN.
-			if (y > a  || y < d)       return double.NaN;
+			if (y > Math.Max(a, d)  || y < Math.Min(a, d))       return double.NaN;
 
 			// With y equal to d the ratio becomes infinite; for example a=2, d=0, b=1, c=1, g=1
 			// and y=1 give x = 1.

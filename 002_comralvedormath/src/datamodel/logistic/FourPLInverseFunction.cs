@@ -33,9 +33,8 @@ namespace com.ralvedor.math.datamodel.logistic
 			if (c <= 0)
 				return double.NaN;
 			
-			// Only y in [d, a] is accepted, so a decreasing curve where d > a gives NaN for every
-			// y.
-			if ((y > a) || (y < d))
+			// Only y between a and d, inclusive, is accepted, whichever of the two is larger.
+			if ((y > Math.Max(a, d)) || (y < Math.Min(a, d)))
 				return double.NaN;
 			
 			// A y equal to d divides by zero and gives infinity.
