@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using com.ralvedor.math.datamodel;
 using com.ralvedor.math.datamodel.logistic;
+using com.ralvedor.math.function;
+using com.ralvedor.math.minimize;
 using Xunit;
 
 namespace Tests
@@ -97,12 +99,50 @@ namespace Tests
 			start["c"] = 12.0;
 			start["d"] = 4.0;
 			start["g"] = 0.7;
-			start["sse"] = 0.0;
 			double startSse = model.getMinimizable().f(new double[] { 95, 1, 12, 4, 0.7 });
 			IEstimatorParameterSet set = (IEstimatorParameterSet)Assert.Single(Estimate(new ABCDGPolishingAlgorithm2Estimator(), model, new ArrayList { start }));
 			Assert.Equal(0.7, (double)set["g"]);
 			Assert.True((double)set["sse"] < startSse / 100);
 			Assert.Equal((double)set["sse"], model.getMinimizable().f(new double[] { (double)set["a"], (double)set["b"], (double)set["c"], (double)set["d"], 0.7 }), 9);
+		}
+
+		[Fact]
+		public void LogitLogPassesOverOnlyTheInputItCannotFit()
+		{
+			ArrayList inputs = new ArrayList {
+				new EstimatorParameterSet { { "a", 50.0 }, { "d", 40.0 }, { "g", 0.7 } },
+				new EstimatorParameterSet { { "a", 100.0 }, { "d", 2.0 }, { "g", 0.7 } } };
+			IEstimatorParameterSet set = (IEstimatorParameterSet)Assert.Single(Estimate(new ABCDGByLogitLogEstimator(), FivePLOf(100, 1.2, 10, 2, 0.7), inputs));
+			Assert.Equal(100.0, set["a"]);
+			Assert.Equal(10, (double)set["c"], 6);
+		}
+
+		class MappedFourPL : FourPLModel
+		{
+			public MinimizableNd Mapped(int[] map)
+			{
+				SumOfSquaredErrorsMinimizable minimizable = new SumOfSquaredErrorsMinimizable(this);
+				minimizable.setParameterMap(map);
+				return minimizable;
+			}
+		}
+
+		[Fact]
+		public void MinimizablesPutTheirPointIntoTheRightParameters()
+		{
+			MappedFourPL model = Model<MappedFourPL>(Concentrations, x => FivePL(x, 100, 1.2, 10, 2, 1));
+			double[] parameters = model.getModelFunction().getParameters();
+			parameters[1] = 1.2;
+			parameters[2] = 10;
+			Assert.Equal(0, model.Mapped(new[] { 3, 0 }).f(new double[] { 2, 100 }), 9);
+			Assert.Equal(new double[] { 100, 1.2, 10, 2 }, parameters);
+
+			PowellHeuristicMinimizer minimizer = new PowellHeuristicMinimizer();
+			minimizer.setFunctionToMinimize(new Minimizable5PLToMinimizable4PL(FivePLOf(100, 1.2, 10, 2, 1).getMinimizable()));
+			minimizer.setRequiredFTol(1e-10);
+			minimizer.minimize();
+			Assert.Equal(4, minimizer.getFinalPoint().Length);
+			Assert.Equal(10, minimizer.getFinalPoint()[2], 1);
 		}
 
 		[Fact]

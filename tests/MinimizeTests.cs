@@ -96,6 +96,26 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ALineGivesBackThePositionOfItsPoints()
+		{
+			LineMinimizable line = new LineMinimizable(new Bowl(0));
+			line.setZeroPoint(new double[] { 1, 1 });
+			line.setDirectionVector(new double[] { 2, 0 });
+			Assert.Equal(1.5, line.getParameter(line.getPoint(1.5)), 12);
+			Assert.Equal(new double[] { 4, 1 }, line.getPoint(1.5));
+		}
+
+		[Fact]
+		public void ABracketMovesToANewIntervalAroundItsNewValue()
+		{
+			Bracket bracket = new Bracket(new Interval(0, 1), 0.5);
+			bracket.set(new Interval(2, 3), 2.5);
+			Assert.Equal(2.5, bracket.getValue());
+			Assert.Equal(3, bracket.getBounds().getHi());
+			Assert.Throws<Bracket.ValueNotInIntervalException>(() => bracket.set(new Interval(4, 5), 6));
+		}
+
+		[Fact]
 		public void PowellStopsOnMaxIterationsWhenOnlyThatIsOn()
 		{
 			PowellHeuristicMinimizer minimizer = Powell(10);

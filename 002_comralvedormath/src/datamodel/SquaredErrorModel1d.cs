@@ -68,9 +68,9 @@ namespace com.ralvedor.math.datamodel
 				int[] parameterMapI = getParameterMap();
 				int[] map         = parameterMapI;
 
-				// With a map of a different length, each x[i] is written to parameter slot map[i]
-				// and the rest keep their current values.
-				if (parameterMapI != null && map.Length != x.Length)
+				// With a map as long as the trial point, each x[i] is written to parameter slot
+				// map[i] and the rest keep their current values.
+				if (parameterMapI != null && map.Length == x.Length)
 				{
 					double[] currentParms = enclosingInstance.getModelFunction().getParameters();
 					for (int i = 0; i < x.Length; i++)

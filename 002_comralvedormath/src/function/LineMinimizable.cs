@@ -48,13 +48,13 @@ namespace com.ralvedor.math.function
 		}
 		
 		/// <summary>
-		/// Normalises the offset before projecting, so the result is a cosine of the angle, not the
-		/// distance along the line.
+		/// Projects the offset from the zero point onto the direction, so getPoint of the result
+		/// gives back a point on the line.
 		/// </summary>
 		public virtual double getParameter(double [] p)
 		{
-			double[] result = VectorArrayOps.normalize(VectorArrayOps.subtract(p, getZeroPoint()));
-			return VectorArrayOps.dot(result, getDirectionVector());
+			double[] result = VectorArrayOps.subtract(p, getZeroPoint());
+			return VectorArrayOps.dot(result, getDirectionVector()) / VectorArrayOps.dot(getDirectionVector(), getDirectionVector());
 		}
 		
 		public virtual double [] getPoint(double x)

@@ -46,6 +46,7 @@ namespace com.ralvedor.math.minimize {
 
 		private LineMinimizable lineMinimizable = new LineMinimizable();
 		private Minimizer1d minimizer1d = new BrentMinimizer();
+		private MinimizerListener lineMinListener = null;
 
 		public DirectionSetMinimizer() {}
 		virtual public void initializeMinimization() {
@@ -68,9 +69,11 @@ namespace com.ralvedor.math.minimize {
 			// tolerance check.
 			getMinimizer1d().setUseTol(false);
 			getMinimizer1d().setMaxIterations(getLineMinMaxIterations());
-			// Line-minimizer events are forwarded wrapped as line-min-during events. Each call
-			// adds another listener.
-			getMinimizer1d().addMinimizerListener(new AnonymousClassMinimizerListener(this));
+			// Line-minimizer events are forwarded wrapped as line-min-during events, by one
+			// listener that each call adds only once.
+			if (lineMinListener == null) lineMinListener = new AnonymousClassMinimizerListener(this);
+			getMinimizer1d().removeMinimizerListener(lineMinListener);
+			getMinimizer1d().addMinimizerListener(lineMinListener);
 		}
 		public int MaxRestartIterations {
 			get {

@@ -31,10 +31,11 @@ namespace com.ralvedor.math.util {
 			set(interval, value_Renamed);
 		}
 		/// <summary>
-		/// Value is set first so the new bounds are checked against it; the reverse would check the
-		/// new value against the old bounds.
+		/// The old bounds are dropped first, so the new value is checked only against the new
+		/// bounds.
 		/// </summary>
 		virtual public void set(Interval interval, double value_Renamed) {
+			bounds = null;
 			setValue(value_Renamed);
 			setBounds(interval);
 		}

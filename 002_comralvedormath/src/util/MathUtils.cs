@@ -169,11 +169,10 @@ namespace com.ralvedor.math.util
 				count++;
 			}
 
-			// Success is judged by count alone. If the value becomes non-NaN on exactly the last
-			// allowed attempt, count equals the maximum and this reports failure. When
-			// maxAllowedBackupAttempts <= 0 the loop never runs, f is never retried, and the
-			// result is false. On failure both outputs stay 0.0.
-			if (count < maxAllowedBackupAttempts)
+			// Success is judged by the last value, so a non-NaN value reached on the last allowed
+			// attempt counts. When maxAllowedBackupAttempts <= 0 the loop never runs and f is never
+			// retried. On failure both outputs stay 0.0.
+			if (!double.IsNaN(functionValue))
 			{
 				newGoodPoint = cmpPoint;
 				newGoodFunction = functionValue;

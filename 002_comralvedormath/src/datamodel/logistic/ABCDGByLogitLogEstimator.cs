@@ -32,7 +32,13 @@ namespace com.ralvedor.math.datamodel.logistic {
                     ScalarDataset1d curData = curModel.getData();
                     ScalarDataset1d curDataReduced = ScalarDataset1dOps.meanOfReplicateResponses(curData);
                     ADG curADG = new ADG((double)curInput["a"], (double)curInput["d"], (double)curInput["g"]);
-                    BC curBC = findBC(curDataReduced, curADG);
+                    BC curBC;
+                    try {
+                        curBC = findBC(curDataReduced, curADG);
+                    } catch (LogisticModelException) {
+                        // An input whose logit-log regression fails is passed over; the rest go on.
+                        continue;
+                    }
                     ABCDG curABCDG = new ABCDG(curADG.a, curBC.b, curBC.c, curADG.d, curADG.g);
                     double curSSE = Model.getMinimizable().f(curABCDG.array);
                     // NaN is checked here, after the SSE call, so an SSE evaluation on NaN

@@ -57,9 +57,9 @@ namespace com.ralvedor.math.datamodel.logistic {
                     } catch (MinimizerException) {
                         finalPoint = (double[])initialData.Clone();
                     }
-                    // Each input must carry an "sse" key or the unboxing throws. The value is read
-                    // but never goes into the output.
-                    double originalSSE = (double)curInput["sse"];
+                    // An input need not carry an "sse" key. The value is read but never goes into
+                    // the output.
+                    double originalSSE = curInput.Contains("sse") ? (double)curInput["sse"] : double.NaN;
                     double emperricalFinalSSE = constG.getMinimizable().f(finalPoint);
                     IEstimatorParameterSet est = new EstimatorParameterSet();
                     est["a"] = finalPoint[0];

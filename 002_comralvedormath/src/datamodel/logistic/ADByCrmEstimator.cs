@@ -6,8 +6,7 @@ namespace com.ralvedor.math.datamodel.logistic {
 
     /// <summary>
     /// Produces asymptotes from end-wise power fits and then clamps them through the model's
-    /// constraints. The keys listed in Produces, "a_" and "d_", differ from the "a" and "d" keys
-    /// actually written.
+    /// constraints.
     /// </summary>
     public class ADByCrmEstimator : CrmEstimatorBase {
         public ADByCrmEstimator() {
@@ -17,7 +16,7 @@ namespace com.ralvedor.math.datamodel.logistic {
 
         public override IList Requires => new string[] { "slope" };
 
-        public override IList Produces => new string[] { "a_", "d_" };
+        public override IList Produces => new string[] { "a", "d" };
 
         public override IList Estimate() {
             IList results = new ArrayList();

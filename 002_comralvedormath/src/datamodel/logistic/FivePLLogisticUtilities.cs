@@ -28,7 +28,7 @@ namespace com.ralvedor.math.datamodel.logistic
 				newPoint = newPoints[i];
 				// The weight is adjusted by the squared derivative of y^(1/g); it is computed from
 				// the raw y, not the scaled one.
-				double weight_prime = 1/(Math.Pow((adg.g*Math.Pow(oldPoint.getY(), (1/adg.g)-1.0)), 2.0));
+				double weight_prime = 1/(Math.Pow((Math.Pow(oldPoint.getY(), (1/adg.g)-1.0)/adg.g), 2.0));
 				newPoint.set(oldPoint.getWeight()*ymax_minus_ymin_squared*weight_prime,
 				             oldPoint.getX(), Math.Pow(((oldPoint.getY()-adg.d)/ymax_minus_ymin), (1/adg.g)));
 			}

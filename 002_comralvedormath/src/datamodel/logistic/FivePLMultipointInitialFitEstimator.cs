@@ -172,8 +172,7 @@ namespace com.ralvedor.math.datamodel.logistic
 	
 		/// <summary>
 		/// Accepts a tuple whose x values, ignoring equal neighbours, run in one direction. A tuple
-		/// that rises then falls is rejected, and any second fall is rejected even if x kept
-		/// decreasing, so only increasing or single-drop orders pass.
+		/// that rises then falls, or falls then rises, is rejected.
 		/// </summary>
 		private bool IsTupleGood(ScalarDatapoint1d[] tuple)
 		{
@@ -203,7 +202,7 @@ namespace com.ralvedor.math.datamodel.logistic
 						case LogisticSlope.Up:
 							return false;
 						case LogisticSlope.Down:
-							return false;
+							break;
 						case LogisticSlope.Unknown:
 							break;
 					}

@@ -111,11 +111,11 @@ namespace com.ralvedor.math.datamodel.logistic
 		private double MaxRelativeError(ABCDG abcdg, ScalarDatapoint1d p1, ScalarDatapoint1d p2,
 		                                ScalarDatapoint1d p3, ScalarDatapoint1d p4, ScalarDatapoint1d p5) {
 			FivePLFunction abcdgFit = new FivePLFunction(abcdg);
-			double fractionalError1 =Math.Abs(p1.getY()-abcdgFit.f(p1.getX()))/p1.getY();
-			double fractionalError2 =Math.Abs(p2.getY()-abcdgFit.f(p2.getX()))/p2.getY();
-			double fractionalError3 =Math.Abs(p3.getY()-abcdgFit.f(p3.getX()))/p3.getY();
-			double fractionalError4 =Math.Abs(p4.getY()-abcdgFit.f(p4.getX()))/p4.getY();
-			double fractionalError5 =Math.Abs(p5.getY()-abcdgFit.f(p5.getX()))/p5.getY();
+			double fractionalError1 =Math.Abs(p1.getY()-abcdgFit.f(p1.getX()))/Math.Abs(p1.getY());
+			double fractionalError2 =Math.Abs(p2.getY()-abcdgFit.f(p2.getX()))/Math.Abs(p2.getY());
+			double fractionalError3 =Math.Abs(p3.getY()-abcdgFit.f(p3.getX()))/Math.Abs(p3.getY());
+			double fractionalError4 =Math.Abs(p4.getY()-abcdgFit.f(p4.getX()))/Math.Abs(p4.getY());
+			double fractionalError5 =Math.Abs(p5.getY()-abcdgFit.f(p5.getX()))/Math.Abs(p5.getY());
 			double maxFractionalError = Math.Max(Math.Max(Math.Max(fractionalError1, fractionalError2), Math.Max(fractionalError3, fractionalError4)), fractionalError5);
 			return maxFractionalError;
 		}

@@ -175,9 +175,8 @@ namespace com.ralvedor.math.datamodel.logistic
 		}
 	
 		/// <summary>
-		/// Accepts only tuples whose x values, ignoring equal neighbours, are non-decreasing or
-		/// fall once; a fall followed by any further step in the other direction, or a second fall,
-		/// rejects it.
+		/// Accepts only tuples whose x values, ignoring equal neighbours, run in one direction; a
+		/// step in the other direction rejects it.
 		/// </summary>
 		private bool IsTupleGood(ScalarDatapoint1d[] tuple)
 		{
@@ -207,7 +206,7 @@ namespace com.ralvedor.math.datamodel.logistic
 						case LogisticSlope.Up:
 							return false;
 						case LogisticSlope.Down:
-							return false;
+							break;
 						case LogisticSlope.Unknown:
 							break;
 					}

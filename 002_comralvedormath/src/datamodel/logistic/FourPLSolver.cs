@@ -103,10 +103,10 @@ namespace com.ralvedor.math.datamodel.logistic {
 		                                ScalarDatapoint1d p3, ScalarDatapoint1d p4) {
 			// A y of zero in any point makes the relative error infinite.
 			FourPLFunction abcdFit = new FourPLFunction(abcd);
-			double fractionalError1 =Math.Abs(p1.getY()-abcdFit.f(p1.getX()))/p1.getY();
-			double fractionalError2 =Math.Abs(p2.getY()-abcdFit.f(p2.getX()))/p2.getY();
-			double fractionalError3 =Math.Abs(p3.getY()-abcdFit.f(p3.getX()))/p3.getY();
-			double fractionalError4 =Math.Abs(p4.getY()-abcdFit.f(p4.getX()))/p4.getY();
+			double fractionalError1 =Math.Abs(p1.getY()-abcdFit.f(p1.getX()))/Math.Abs(p1.getY());
+			double fractionalError2 =Math.Abs(p2.getY()-abcdFit.f(p2.getX()))/Math.Abs(p2.getY());
+			double fractionalError3 =Math.Abs(p3.getY()-abcdFit.f(p3.getX()))/Math.Abs(p3.getY());
+			double fractionalError4 =Math.Abs(p4.getY()-abcdFit.f(p4.getX()))/Math.Abs(p4.getY());
 			double maxFractionalError = Math.Max(Math.Max(fractionalError1, fractionalError2), Math.Max(fractionalError3, fractionalError4));
 			return maxFractionalError;
 		}

@@ -32,10 +32,12 @@ namespace com.ralvedor.math.datamodel.logistic
 		}
 		
 		/// <summary>
-		/// The start point is still the 5PL one with five entries, not cut down to four.
+		/// The 5PL start point cut down to its first four entries, a, b, c and d.
 		/// </summary>
 		public double[] getInitialPoint() {
-			return minimizable5PL.getInitialPoint();
+			double[] initialPoint5PL = minimizable5PL.getInitialPoint();
+			double[] result = {initialPoint5PL[0], initialPoint5PL[1], initialPoint5PL[2], initialPoint5PL[3]};
+			return result;
 		}
 	}
 }
