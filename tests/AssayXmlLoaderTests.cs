@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// IAssayXmlLoader on small assay files validated against 001_Logistic/assay.xsd.
+	/// IAssayXmlLoader on small assay files validated against Logistic/assay.xsd.
 	/// </summary>
 	public class AssayXmlLoaderTests
 	{
