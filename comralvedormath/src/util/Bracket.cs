@@ -20,23 +20,23 @@ namespace com.ralvedor.math.util {
 			return bounds;
 		}
 		virtual public double getValue() {
-			return value_Renamed;
+			return value;
 		}
 
 		private Interval bounds = null;
-		private double value_Renamed = 0;
+		private double value = 0;
 
 		public Bracket() {}
-		public Bracket(Interval interval, double value_Renamed) {
-			set(interval, value_Renamed);
+		public Bracket(Interval interval, double value) {
+			set(interval, value);
 		}
 		/// <summary>
 		/// The old bounds are dropped first, so the new value is checked only against the new
 		/// bounds.
 		/// </summary>
-		virtual public void set(Interval interval, double value_Renamed) {
+		virtual public void set(Interval interval, double value) {
 			bounds = null;
-			setValue(value_Renamed);
+			setValue(value);
 			setBounds(interval);
 		}
 		virtual public void setBounds(Interval newBounds) {
@@ -49,7 +49,7 @@ namespace com.ralvedor.math.util {
 			if (getBounds() != null && !getBounds().between(newValue)) {
 				throw new Bracket.ValueNotInIntervalException(this);
 			}
-			value_Renamed = newValue;
+			value = newValue;
 		}
 		public override string ToString() {
 			// Throws if bounds were never set.

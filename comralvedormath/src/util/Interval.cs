@@ -12,8 +12,8 @@ namespace com.ralvedor.math.util {
 		/// Copies A and B without re-sorting.
 		/// </summary>
 		public Interval(Interval interval) : base(interval) {}
-		public virtual bool between(double value_Renamed) {
-			return value_Renamed >= getLo() && value_Renamed <= getHi();
+		public virtual bool between(double value) {
+			return value >= getLo() && value <= getHi();
 		}
 		public virtual double getHi() {
 			return getB();

@@ -41,8 +41,8 @@ namespace com.ralvedor.math.util
 			// The loop is driven by va.Length. result and vb must be at least that long, and any
 			// extra elements of result are left untouched. result may be the same array as va or
 			// vb, since each element is read before it is written.
-			int count_Renamed = va.Length;
-			for (int i = 0; i < count_Renamed; i++)
+			int count = va.Length;
+			for (int i = 0; i < count; i++)
 			{
 				result[i] = va[i] + vb[i];
 			}
@@ -52,20 +52,20 @@ namespace com.ralvedor.math.util
 		/// <summary>
 		/// Clone an array
 		/// </summary>
-		/// <param name="in_Renamed"> An array of <code>double</code>s.
+		/// <param name="vector"> An array of <code>double</code>s.
 		/// </param>
 		/// <returns> A clone of the value passed along to this function  </returns>
 
-		public static double[] clone(double[] in_Renamed)
+		public static double[] clone(double[] vector)
 		{
-			if (in_Renamed == null)
+			if (vector == null)
 			{
 				return null;
 			}
-			double[] tmp = new double[in_Renamed.Length];
+			double[] tmp = new double[vector.Length];
 			// This is a shallow copy into a new array, so later changes to the argument do not
 			// reach the copy. A null argument returns null rather than throwing.
-			in_Renamed.CopyTo(tmp, 0);
+			vector.CopyTo(tmp, 0);
 			return tmp;
 		}
 
@@ -82,8 +82,8 @@ namespace com.ralvedor.math.util
 		{
 			// src decides how many elements are copied. A shorter dst throws, and the tail of a
 			// longer dst keeps its old values.
-			int count_Renamed = src.Length;
-			for (int i = 0; i < count_Renamed; i++)
+			int count = src.Length;
+			for (int i = 0; i < count; i++)
 			{
 				dst[i] = src[i];
 			}
@@ -105,8 +105,8 @@ namespace com.ralvedor.math.util
 
 			// The loop uses va.Length only, so a longer vb has its tail ignored and a shorter vb
 			// throws. Empty vectors give 0.
-			int count_Renamed = va.Length; // N.B. provided they are of the same length
-			for (int i = 0; i < count_Renamed; i++)
+			int count = va.Length; // N.B. provided they are of the same length
+			for (int i = 0; i < count; i++)
 			{
 				result += va[i] * vb[i];
 			}
@@ -116,18 +116,18 @@ namespace com.ralvedor.math.util
 		/// <summary>
 		/// Fill a matrix with a specified value.
 		/// </summary>
-		/// <param name="in_Renamed"> A matrix. </param>
-		/// <param name="value_Renamed"> The value with which to fill <code>in_Renamed</code>
+		/// <param name="vector"> A matrix. </param>
+		/// <param name="value"> The value with which to fill <code>vector</code>
 		/// </param>
-		/// <returns> <code>in_Renamed</code>, with each element changed to <code>value_Renamed</code>  </returns>
-		public static double[] fill(double[] in_Renamed, double value_Renamed)
+		/// <returns> <code>vector</code>, with each element changed to <code>value</code>  </returns>
+		public static double[] fill(double[] vector, double value)
 		{
-			int count_Renamed = in_Renamed.Length;
-			for (int i = 0; i < count_Renamed; i++)
+			int count = vector.Length;
+			for (int i = 0; i < count; i++)
 			{
-				in_Renamed[i] = value_Renamed;
+				vector[i] = value;
 			}
-			return in_Renamed;
+			return vector;
 		}
 
 		/// <summary>
@@ -160,8 +160,8 @@ namespace com.ralvedor.math.util
 		{
 			// Writing into result while reading vector element by element allows in-place scaling
 			// when the two are the same array.
-			int count_Renamed = vector.Length;
-			for (int i = 0; i < count_Renamed; i++)
+			int count = vector.Length;
+			for (int i = 0; i < count; i++)
 			{
 				result[i] = vector[i] * scaleFactor;
 			}
