@@ -58,15 +58,13 @@ namespace com.ralvedor.math.datamodel
 				for (j = 0; j < replicates.Length; j++)
 				{
 					totalWeight += replicates[j].getWeight();
-					sumResponse += replicates[j].getX();
-					// The sums are named the other way round, but x and y are each averaged into
-					// their own field.
-					sumConcentration += replicates[j].getY();	
+					sumConcentration += replicates[j].getX();
+					sumResponse += replicates[j].getY();	
 				}
                 // The clone keeps the first replicate's type and any other fields; only weight, x
                 // and y are overwritten.
                 outData[i] = (ScalarModelpoint1d)replicates[0].Clone();
-                outData[i].set(totalWeight / replicates.Length, sumResponse / replicates.Length, sumConcentration / replicates.Length);
+                outData[i].set(totalWeight / replicates.Length, sumConcentration / replicates.Length, sumResponse / replicates.Length);
 
 				// Each averaged point becomes a replicate group of its own.
 				outReplicates[i] = new int[]{i};
@@ -265,24 +263,24 @@ namespace com.ralvedor.math.datamodel
 			
 			double responseDistance = System.Double.PositiveInfinity;
 			double concentrationDistance = System.Double.PositiveInfinity;
-			double point_accessor_Response;
-			double point_accessor_Concentration;
+			double pointResponseDistance;
+			double pointConcentrationDistance;
 			for (i = 0; i < points.Length; i++)
 			{
 				point = points[i];
 
-				point_accessor_Concentration = System.Math.Abs(point.getX() - midConcentration);
-				point_accessor_Response = System.Math.Abs(point.getY() - midResponse);
+				pointConcentrationDistance = System.Math.Abs(point.getX() - midConcentration);
+				pointResponseDistance = System.Math.Abs(point.getY() - midResponse);
 				
-				if (responseDistance > point_accessor_Response)
+				if (responseDistance > pointResponseDistance)
 				{
-					responseDistance = point_accessor_Response;
+					responseDistance = pointResponseDistance;
 					midResponseIndex = i;
 				}
 				
-				if (concentrationDistance > point_accessor_Concentration)
+				if (concentrationDistance > pointConcentrationDistance)
 				{
-					concentrationDistance = point_accessor_Concentration;
+					concentrationDistance = pointConcentrationDistance;
 					midConcentrationIndex = i;
 				}
 			}

@@ -63,35 +63,26 @@ namespace com.ralvedor.math.datamodel
 
 			ScalarDatapoint1d[] sampleset = Dataset.getData();
 			int i;
-			int index_most = 0;
-			int index_least = 0;
 			
 			double most = System.Double.MinValue;
 			double least = System.Double.MaxValue;
 
-            ScalarDatapoint1d obj_point;
-            ScalarDatapoint1d obj_most = null;
-            ScalarDatapoint1d obj_least = null;
+            ScalarDatapoint1d point;
 			for (i = 0; i < sampleset.Length; i++)
 			{
-                obj_point = sampleset[i];
-				if (obj_point.getX() > most)
+                point = sampleset[i];
+				if (point.getX() > most)
 				{
-                    most = obj_point.getX();
-					index_most = i;
-                    obj_most = obj_point;
+                    most = point.getX();
 				}
-                if (obj_point.getX() < least)
+                if (point.getX() < least)
 				{
-                    least = obj_point.getX();
-					index_least = i;
-                    obj_least = obj_point;
+                    least = point.getX();
 				}
 			}
 			
             ScalarDatapoint1d[] mono_concs = new ScalarDatapoint1d[NumberPointsInEachSet];
 			ScalarDatapoint1d[][] sortedDatapoints = new ScalarDatapoint1d[NumberPointsInEachSet][];
-			int[] mono_counters = new int[NumberPointsInEachSet];
 			// Reference concentrations step by a fixed ratio from least to most; from 1 to 100
 			// with 3 points they are 1, 10, 100.
 			double monoConcRatio = System.Math.Pow(most / least, 1.0 / (NumberPointsInEachSet - 1));
@@ -99,7 +90,6 @@ namespace com.ralvedor.math.datamodel
 			
 			for (int j = 0; j < mono_concs.Length; j++)
 			{
-				mono_counters[j] = 0;
 				mono_concs[j] = new DefaultScalarDatapoint1d(monoConc, 0.0);
 				
 				// For each reference, the points are ranked by how close their concentration ratio
@@ -111,7 +101,7 @@ namespace com.ralvedor.math.datamodel
                 monoConc = monoConc * monoConcRatio;
 			}
 			
-			int k, num;
+			int k, rank;
 			// n is the smallest count per position whose n-th power of set size covers the number
 			// requested, capped by the point count.
 			int n = Math.Min ((int)Math.Ceiling(Math.Pow(NumberToGenerate, 1.0 / NumberPointsInEachSet)), sampleset.Length);
@@ -122,8 +112,8 @@ namespace com.ralvedor.math.datamodel
                 {
                     // Reads k as a base-n number, so each digit picks a candidate rank for one
                     // position.
-                    num = (int)Math.Floor(k / Math.Pow(n, l)) % n;
-                    path[l] = sortedDatapoints[l][num];
+                    rank = (int)Math.Floor(k / Math.Pow(n, l)) % n;
+                    path[l] = sortedDatapoints[l][rank];
                 }
 
                 //validate that path's concentrations are monotonically ascending:

@@ -71,7 +71,7 @@ namespace com.ralvedor.math.minimize {
 			getMinimizer1d().setMaxIterations(getLineMinMaxIterations());
 			// Line-minimizer events are forwarded wrapped as line-min-during events, by one
 			// listener that each call adds only once.
-			if (lineMinListener == null) lineMinListener = new AnonymousClassMinimizerListener(this);
+			if (lineMinListener == null) lineMinListener = new LineMinimizerListener(this);
 			getMinimizer1d().removeMinimizerListener(lineMinListener);
 			getMinimizer1d().addMinimizerListener(lineMinListener);
 		}
@@ -97,10 +97,10 @@ namespace com.ralvedor.math.minimize {
 
 
 		
-		internal class AnonymousClassMinimizerListener : MinimizerListener {
+		internal class LineMinimizerListener : MinimizerListener {
 			private DirectionSetMinimizer enclosingInstance;
 
-			public AnonymousClassMinimizerListener(DirectionSetMinimizer enclosingInstance) {
+			public LineMinimizerListener(DirectionSetMinimizer enclosingInstance) {
 				this.enclosingInstance = enclosingInstance;
 			}
 
@@ -117,7 +117,7 @@ namespace com.ralvedor.math.minimize {
 			initializeMinimization();
 
 			bool withinMaxIterations = true, okFtol = true;
-			int requiredFNotZeroCount = 0, restartCount = 0;
+			int ftolSuccessCount = 0, restartCount = 0;
 			double deltaF = double.PositiveInfinity, prevF = getFunctionToMinimize().f(getFinalPoint()), ftol = double.PositiveInfinity;
 			int iterations = 0;
 			int dim = getFunctionToMinimize().getParameterDescs().Length;
@@ -130,11 +130,11 @@ namespace com.ralvedor.math.minimize {
 				if (!withinMaxIterations) {
 					break;
 				}
-				int previousSuccessCount = requiredFNotZeroCount;
+				int previousSuccessCount = ftolSuccessCount;
 				// Success means the change fell within requiredFTol times the size of the current
 				// function value; the threshold scales with |prevF|.
 				if (ftol <= getRequiredFTol()*System.Math.Abs(prevF)) {
-					requiredFNotZeroCount++;
+					ftolSuccessCount++;
 				}
 				// Tested against the count before this iteration, so stopping needs one more
 				// success than requiredFTolSuccesses.
@@ -154,10 +154,10 @@ namespace com.ralvedor.math.minimize {
 				setDirectionInfo(prevPoint, deltaF, point, prevF, dFunc, diffArray);
 
 				// After many stalled iterations, start again from the unit directions.
-				if (requiredFNotZeroCount >= getRequiredFTolSuccesses() && restartCount > MaxRestartIterations) {
+				if (ftolSuccessCount >= getRequiredFTolSuccesses() && restartCount > MaxRestartIterations) {
 					initializeDirections();
 					restartCount = 0;
-					requiredFNotZeroCount = 0;
+					ftolSuccessCount = 0;
 				}
 				// restartCount is 0 on the first pass and right after a restart, so directions
 				// reset then too, and every DirectionResetPeriod steps.
@@ -168,7 +168,7 @@ namespace com.ralvedor.math.minimize {
 				ftol = System.Math.Abs(deltaF - prevF);
 				iterations++;
 				restartCount++;
-				fireMinimizerEvent(new DsmEventIteration().add("Actual iterations", iterations).add("Actual Ftol", ftol).add("Best F", prevF).add("Best Point", point).add("DPoint", diffArray).add("DFunc", dFunc).add("Function Evaluations", getFunctionEvaluations()).add("FTol Success Count", requiredFNotZeroCount).add("FTol Failure", okFtol));
+				fireMinimizerEvent(new DsmEventIteration().add("Actual iterations", iterations).add("Actual Ftol", ftol).add("Best F", prevF).add("Best Point", point).add("DPoint", diffArray).add("DFunc", dFunc).add("Function Evaluations", getFunctionEvaluations()).add("FTol Success Count", ftolSuccessCount).add("FTol Failure", okFtol));
 				fireMinimizerEvent(new DsmEventDirectionUpdate().add("Directions", getDirections()));
 			}
 			setFinalPoint(point);
@@ -177,7 +177,7 @@ namespace com.ralvedor.math.minimize {
 			setStoppedOnFTol(!okFtol);
 			setStoppedOnMaxIterations(!withinMaxIterations);
 
-			fireMinimizerEvent(new DsmEventFinished().add("Actual iterations", iterations).add("Actual Ftol", ftol).add("Best F", prevF).add("Best Point", getFinalPoint()).add("DPoint", diffArray).add("DFunc", dFunc).add("Function Evaluations", getFunctionEvaluations()).add("FTolSuccessCount", requiredFNotZeroCount));
+			fireMinimizerEvent(new DsmEventFinished().add("Actual iterations", iterations).add("Actual Ftol", ftol).add("Best F", prevF).add("Best Point", getFinalPoint()).add("DPoint", diffArray).add("DFunc", dFunc).add("Function Evaluations", getFunctionEvaluations()).add("FTolSuccessCount", ftolSuccessCount));
 		}
 		/// <summary>
 		/// Moves point along each direction in turn; dFunc[i] receives the drop in f from search i.
@@ -188,7 +188,7 @@ namespace com.ralvedor.math.minimize {
 			getMinimizer1d().setMaxIterations(getLineMinMaxIterations());
 			Bracket bkt = null;
 			int ptDim = func.getParameterDescs().Length;
-			double preF = currF, postF = preF;
+			double postF = currF, preF = postF;
 
 			for (int i = 0; i < ptDim; i++) {
 				double[] dir = getDirection(i);
@@ -208,17 +208,16 @@ namespace com.ralvedor.math.minimize {
 				bkt = getMinimizer1d().getFinalBracket();
 				double[] nPt = lineMinimizable.getPoint(bkt.getValue());
 
-				postF = preF;
-				// preF now holds f after search i and postF f before it, so dFunc[i] is positive
-				// when f decreased.
-				preF = lineMinimizable.f(bkt.getValue());
-				dFunc[i] = postF - preF;
+				preF = postF;
+				// dFunc[i] is positive when f decreased.
+				postF = lineMinimizable.f(bkt.getValue());
+				dFunc[i] = preF - postF;
 
 				// Writes into the caller's array so the caller sees the new point.
 				VectorArrayOps.copy(nPt, point);
 				long newFunctionEvaluations = getMinimizer1d().getFunctionEvaluations();
 				setFunctionEvaluations(getFunctionEvaluations() + newFunctionEvaluations);
-				fireMinimizerEvent(new DsmEventLineMinAfter().add("Direction Index", i).add("New Direction", dir).add("Ending Point", point).add("Dfunc", dFunc[i]).add("Line Iterations", getMinimizer1d().getActualIterations()).add("Best F", preF).add("( Actual FTol, Required FTol )", "(" + getMinimizer1d().getActualFTol() + ", " + getMinimizer1d().getRequiredFTol() + ")"));
+				fireMinimizerEvent(new DsmEventLineMinAfter().add("Direction Index", i).add("New Direction", dir).add("Ending Point", point).add("Dfunc", dFunc[i]).add("Line Iterations", getMinimizer1d().getActualIterations()).add("Best F", postF).add("( Actual FTol, Required FTol )", "(" + getMinimizer1d().getActualFTol() + ", " + getMinimizer1d().getRequiredFTol() + ")"));
 			}
 		}
 	}

@@ -31,19 +31,18 @@ namespace com.ralvedor.math.minimize {
 		protected internal override void setDirectionInfo(double[] initialPoint, double initialF, double[] finalPoint, double finalF, double[] df, double[] dx) {
 			double[] p_0 = initialPoint, p_n = finalPoint;
 			// Extrapolated point 2*p_n - p_0, a step as far again past the new point.
-			double[] extrapDir = VectorArrayOps.subtract(VectorArrayOps.multiply(p_n, 2), p_0);
-			double extrapF = getFunctionToMinimize().f(extrapDir);
+			double[] extrapPoint = VectorArrayOps.subtract(VectorArrayOps.multiply(p_n, 2), p_0);
+			double extrapF = getFunctionToMinimize().f(extrapPoint);
 			double f_1 = initialF, f_n = finalF;
-			double otherMax = double.NegativeInfinity;
+			double fMax = double.NegativeInfinity;
 			int maxIndex = -1;
 			// Direction with the largest single drop in f; it is the one replaced.
 			for (int i = 0; i < df.Length; i++) {
-				if (df[i] > otherMax) {
-					otherMax = df[i];
+				if (df[i] > fMax) {
+					fMax = df[i];
 					maxIndex = i;
 				}
 			}
-			double fMax = otherMax;
 
 			// Keep directions when extrapolation does not improve or the test predicts little
 			// gain.

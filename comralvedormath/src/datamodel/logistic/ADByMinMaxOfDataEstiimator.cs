@@ -76,9 +76,9 @@ namespace com.ralvedor.math.datamodel.logistic {
         private double[] MakeParametersFromAd(AD ad) {
             // The array sizes are chosen by model type: a FourPLModel gets four entries, and any
             // other model gets five with g = 1.
-            double[] With4Pl = new double[] { ad.a, 0, 0, ad.d, 1 };
-            double[] With5Pl = new double[] { ad.a, 0, 0, ad.d };
-            if (Model is FourPLModel) return With5Pl; else return With4Pl;
+            double[] With5Pl = new double[] { ad.a, 0, 0, ad.d, 1 };
+            double[] With4Pl = new double[] { ad.a, 0, 0, ad.d };
+            if (Model is FourPLModel) return With4Pl; else return With5Pl;
         }
     }
 }

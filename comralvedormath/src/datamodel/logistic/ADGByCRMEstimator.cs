@@ -41,14 +41,13 @@ namespace com.ralvedor.math.datamodel.logistic
 					CRM nearZero = findNearZeroCRM(meanResponses, slope);
 					CRM nearInfinity = findNearInfCRM(meanResponses, slope);
 
-					IEstimatorParameterSet ad = null;
-					ad = findADG(nearZero, nearInfinity, slope);
+					IEstimatorParameterSet adg = findADG(nearZero, nearInfinity, slope);
 
-					if (ad != null)
+					if (adg != null)
 					{
 						// Constrain takes the full five-parameter vector, so b and c are padded
 						// with zeros and only indexes 0, 3 and 4 are read back.
-						double[] guess = new double[] { (double)ad["a"], 0.0, 0.0, (double)ad["d"], (double)ad["g"] };
+						double[] guess = new double[] { (double)adg["a"], 0.0, 0.0, (double)adg["d"], (double)adg["g"] };
 						double[] constrained = model.Constrain(guess);
 						
 						EstimatorParameterSet newresult = new EstimatorParameterSet();

@@ -51,11 +51,11 @@ namespace com.ralvedor.math.datamodel.logistic
 		/// </summary>
 		public override double[] getInitialParameterEstimates()
 		{
-			FourPLStartingPointEstimator Estimator = new FourPLStartingPointEstimator();
-			Estimator.Model = this;
-			IList  Reality        = Estimator.Estimate();
+			FourPLStartingPointEstimator estimator = new FourPLStartingPointEstimator();
+			estimator.Model = this;
+			IList  estimates      = estimator.Estimate();
 
-			EstimatorParameterSet parameterSet = (EstimatorParameterSet)Reality[0];
+			EstimatorParameterSet parameterSet = (EstimatorParameterSet)estimates[0];
 				
 			ABCD parms = new ABCD((double)parameterSet["a"], (double)parameterSet["b"], (double)parameterSet["c"], (double)parameterSet["d"]);
 			return parms.array;

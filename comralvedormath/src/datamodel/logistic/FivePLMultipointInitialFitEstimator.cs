@@ -128,12 +128,12 @@ namespace com.ralvedor.math.datamodel.logistic
 		{
 			SingleDatasetScalarModel1d model = (SingleDatasetScalarModel1d)Model;
 			MinimizableNd m = model.getMinimizable();
-			WidelySeparatedPointSetProducer x = new WidelySeparatedPointSetProducer();
-			x.Dataset = model.getData();
+			WidelySeparatedPointSetProducer producer = new WidelySeparatedPointSetProducer();
+			producer.Dataset = model.getData();
 			// The 5PL solver needs exactly five points, one per unknown.
-			x.NumberPointsInEachSet = 5;
-			x.NumberToGenerate = NumberOfTrials;
-			ICollection sets = x.getSets();
+			producer.NumberPointsInEachSet = 5;
+			producer.NumberToGenerate = NumberOfTrials;
+			ICollection sets = producer.getSets();
 
 			FivePLSolver s = new FivePLSolver();
 				

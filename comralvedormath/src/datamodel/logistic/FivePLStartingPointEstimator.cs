@@ -71,14 +71,14 @@ namespace com.ralvedor.math.datamodel.logistic
 
 			IList slope = logisticSlopeEstimator.Estimate();
 			aDByMinMaxOfDataEstiimator.Inputs = slope;
-			IList abByMinMax = aDByMinMaxOfDataEstiimator.Estimate();
+			IList adByMinMax = aDByMinMaxOfDataEstiimator.Estimate();
 			aDByCrmEstimator.Inputs = slope;
-			IList abByCrm = aDByCrmEstimator.Estimate();
+			IList adByCrm = aDByCrmEstimator.Estimate();
 			
 			// combine the ADs estimates from minmax and CRM.
 			ArrayList combinedAds = new ArrayList();
-			combinedAds.AddRange(abByMinMax);
-			combinedAds.AddRange(abByCrm);
+			combinedAds.AddRange(adByMinMax);
+			combinedAds.AddRange(adByCrm);
 			
 			// Mix all of the As and Ds combinations and get a big A and D list:
 			aDMixingEstimator.Inputs = combinedAds;

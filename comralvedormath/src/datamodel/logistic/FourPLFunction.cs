@@ -52,12 +52,12 @@ namespace com.ralvedor.math.datamodel.logistic
 		/// Evaluates the function at x.
 		/// </summary>
 		public virtual double f(double x) {
-			double[] params1 = getParameters();
+			double[] parameters = getParameters();
 			double result;
-			double a = params1[0];
-			double b = params1[1];
-			double c = params1[2];
-			double d = params1[3];
+			double a = parameters[0];
+			double b = parameters[1];
+			double c = parameters[2];
+			double d = parameters[3];
 
 			// A negative c gives NaN; a c of zero still divides x by zero.
 			if (c < 0)

@@ -20,8 +20,8 @@ namespace com.ralvedor.math.datamodel.logistic
 		public override double[] getInitialParameterEstimates() {
 			FourPLStartingPointEstimator abcdEstimator = new FourPLStartingPointEstimator();
 			abcdEstimator.Model = (SquaredErrorModel1d) this;
-			System.Collections.IList abcdGguesses = abcdEstimator.Estimate();
-			EstimatorParameterSet estimatedParams = (EstimatorParameterSet) abcdGguesses[0];
+			System.Collections.IList abcdGuesses = abcdEstimator.Estimate();
+			EstimatorParameterSet estimatedParams = (EstimatorParameterSet) abcdGuesses[0];
 			ABCD abcdParams = new ABCD(((double)estimatedParams["a"]), ((double)estimatedParams["b"]), ((double)estimatedParams["c"]),
         			((double)estimatedParams["d"]));
 			return abcdParams.array;

@@ -134,12 +134,12 @@ namespace com.ralvedor.math.datamodel.logistic
 		{
 			SingleDatasetScalarModel1d model = (SingleDatasetScalarModel1d)Model;
 			MinimizableNd m = model.getMinimizable();
-			WidelySeparatedPointSetProducer x = new WidelySeparatedPointSetProducer();
-			x.Dataset = model.getData();
+			WidelySeparatedPointSetProducer producer = new WidelySeparatedPointSetProducer();
+			producer.Dataset = model.getData();
 			// Four points, one per unknown of the 4PL solver.
-			x.NumberPointsInEachSet = 4;
-			x.NumberToGenerate = NumberOfTrials;
-			ICollection sets = x.getSets();
+			producer.NumberPointsInEachSet = 4;
+			producer.NumberToGenerate = NumberOfTrials;
+			ICollection sets = producer.getSets();
 
 			FourPLSolver s = new FourPLSolver();
 				

@@ -48,14 +48,14 @@ namespace com.ralvedor.math.datamodel.logistic
 
 			IList slope = logisticSlopeEstimator.Estimate();
 			aDByMinMaxOfDataEstiimator.Inputs = slope;
-			IList abByMinMax = aDByMinMaxOfDataEstiimator.Estimate();
+			IList adByMinMax = aDByMinMaxOfDataEstiimator.Estimate();
 			aDByCrmEstimator.Inputs = slope;
-			IList abByCrm = aDByCrmEstimator.Estimate();
+			IList adByCrm = aDByCrmEstimator.Estimate();
 			
 			// combine the ADs estimates from minmax and CRM.
 			ArrayList combinedAds = new ArrayList();
-			combinedAds.AddRange(abByMinMax);
-			combinedAds.AddRange(abByCrm);
+			combinedAds.AddRange(adByMinMax);
+			combinedAds.AddRange(adByCrm);
 			
 			// Mix all of the As and Ds combinations and get a big A and D list:
 			aDMixingEstimator.Inputs = combinedAds;
@@ -64,20 +64,20 @@ namespace com.ralvedor.math.datamodel.logistic
 			IList combinatorializedAds = aDMixingEstimator.Estimate();
 			
 			// For all of these AD combos, estimate A, B, C, and D
-			ArrayList allAbcdgs = new ArrayList();
+			ArrayList allABCDEstimates = new ArrayList();
 
 			fourPLMultipointInitialFitEstimator.Inputs = combinatorializedAds;
-			IList p = fourPLMultipointInitialFitEstimator.Estimate();
+			IList estimates = fourPLMultipointInitialFitEstimator.Estimate();
 
-			allAbcdgs.AddRange(p);
+			allABCDEstimates.AddRange(estimates);
 
 			aBCDByLogitLogEstimator.Inputs = combinatorializedAds;
-			p = aBCDByLogitLogEstimator.Estimate();
-			allAbcdgs.AddRange(p);
+			estimates = aBCDByLogitLogEstimator.Estimate();
+			allABCDEstimates.AddRange(estimates);
 			
-			bestSSeEstimator.Inputs = allAbcdgs;
-			IList q = bestSSeEstimator.Estimate();
-			return q;
+			bestSSeEstimator.Inputs = allABCDEstimates;
+			IList best = bestSSeEstimator.Estimate();
+			return best;
 		}
 	}
 }

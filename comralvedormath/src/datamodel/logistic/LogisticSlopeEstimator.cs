@@ -42,7 +42,7 @@ namespace com.ralvedor.math.datamodel.logistic
 
 			double medianResponse = ScalarDataset1dOps.medianOverAllResponses(d);
 			ScalarDataset1d sortedSet = ScalarDataset1dOps.sort(d, ((ScalarDatapoint1d)d.getData()[0]).getXComparator() );
-			int numberOfPointsOnFarSide;
+			int pointIndex;
 			int numberOfPointsAboveA = 0;
 			int numberOfPointsBelowA = 0;
 			int numberOfPoints = sortedSet.getDataCount();
@@ -52,12 +52,12 @@ namespace com.ralvedor.math.datamodel.logistic
 			// For 7 points halfPoints is 3 and indexHalf 4, so the first loop checks indexes 0 to
 			// 3 and the second 3 to 6; the middle point counts on both sides.
 			int indexHalf = (numberOfPoints%2 == 0) ? halfPoints : halfPoints+1;
-			for (numberOfPointsOnFarSide = 0; numberOfPointsOnFarSide<indexHalf; numberOfPointsOnFarSide++)
-				if (((ScalarDatapoint1d)points[numberOfPointsOnFarSide]).getY() > medianResponse)
+			for (pointIndex = 0; pointIndex<indexHalf; pointIndex++)
+				if (((ScalarDatapoint1d)points[pointIndex]).getY() > medianResponse)
 					numberOfPointsBelowA++;
 				
-			for (numberOfPointsOnFarSide = halfPoints; numberOfPointsOnFarSide<numberOfPoints; numberOfPointsOnFarSide++)
-				if (((ScalarDatapoint1d)points[numberOfPointsOnFarSide]).getY() > medianResponse)
+			for (pointIndex = halfPoints; pointIndex<numberOfPoints; pointIndex++)
+				if (((ScalarDatapoint1d)points[pointIndex]).getY() > medianResponse)
 					numberOfPointsAboveA++;
 
 			LogisticSlope	slope = LogisticSlope.Unknown;

@@ -98,7 +98,7 @@ namespace com.ralvedor.math.datamodel.logistic
 			int w1Width = (int) Math.Floor((numPoints-2)/2.0);
 			// The window covers w1Width entries before position i and w1Width from i onward.
 			int w1Span = 2*w1Width;
-			int lastSDCIndex = numPoints-2;
+			int sdcLength = numPoints-2;
 			// One window result is produced for each slope, numPoints-1 in all.
 			for (int i = 0; i < numPoints-1; i++) {
 				int w1SlopeChangeSum = 0;
@@ -109,7 +109,7 @@ namespace com.ralvedor.math.datamodel.logistic
 					
 					// Get the position of the sdc index, unwrappedSDCIndex, within its
 					// mirror cell.
-					wrappedSDCIndex = com.ralvedor.math.util.MathUtils.MirrorIndex(unwrappedSDCIndex, lastSDCIndex);
+					wrappedSDCIndex = com.ralvedor.math.util.MathUtils.MirrorIndex(unwrappedSDCIndex, sdcLength);
 					
 					// Factor the value of sdc at wrappedSDCIndex into the w1SlopeChangeSum,
 					// adding the sdc value in the first half of the window, and subtracting
