@@ -83,14 +83,14 @@ namespace com.ralvedor.math.datamodel
 		public virtual void updateErrorVec()
 		{
 			ScalarModelpoint1d    [] data     = getData().getData();
-			ScalarParameterized1d catFunc     = getModelFunction();
+			ScalarParameterized1d function     = getModelFunction();
 
 			// The buffer is reused unless the number of data points has changed.
 			if (errorVec == null                || errorVec.Length != data.Length)
 				errorVec = new double[data.Length];
 
 			for (int i = 0; i < data.Length; i++)
-				errorVec[i] = ((ScalarDatapoint1d)data[i]).getY() - catFunc.f(((ScalarDatapoint1d)data[i]).getX());
+				errorVec[i] = data[i].getY() - function.f(data[i].getX());
 		}
 	}
 }

@@ -96,7 +96,7 @@ namespace com.ralvedor.math.datamodel
 			int i;
 
 			ScalarModelpoint1d[][] dataByReplicate = dataset.getDataByReplicate();
-			ScalarModelpoint1d sampleDatapoint = (ScalarModelpoint1d) dataset.getData()[0];
+			ScalarModelpoint1d sampleDatapoint = dataset.getData()[0];
 			IComparer ycomparator = sampleDatapoint.getYComparator();
 			int n;
 			for (i = 0; i < dataset.getSampleCount(); i++)
@@ -184,9 +184,8 @@ namespace com.ralvedor.math.datamodel
 			for (int m = 0; m < indexes.Length; m++)
 			{
 				int[] replicate = indexes[m];
-				int[] newReplicated = new int[indexes[m].Length];
-				indexes[m].CopyTo(newReplicated, 0);
-				int[] newReplicate = newReplicated;
+				int[] newReplicate = new int[indexes[m].Length];
+				indexes[m].CopyTo(newReplicate, 0);
 				for (int n = 0; n < replicate.Length; n++)
 					newReplicate[n] = oldIndexes[replicate[n]];
 				newIndexes[oldIndexes[m]] = newReplicate;
@@ -200,12 +199,12 @@ namespace com.ralvedor.math.datamodel
 			if (dataset.getData() == null || dataset.getData().Length == 0)
 				throw new System.ArgumentException("The dataset passed into ScalarDataset1dOps.medianOfReplicateResponses() is null or empty.");
 			
-			ScalarDataset1d sortedDataset = sort(dataset, ((ScalarDatapoint1d) dataset.getData()[0]).getYComparator());
+			ScalarDataset1d sortedDataset = sort(dataset, dataset.getData()[0].getYComparator());
 
 			// For an even count this takes the upper middle value, with no averaging: four points
 			// give index 2.
 			int medianIndex = (int) System.Math.Floor(sortedDataset.getDataCount() / 2.0);
-			double result = ((ScalarDatapoint1d) sortedDataset.getData()[medianIndex]).getY();
+			double result = sortedDataset.getData()[medianIndex].getY();
 			return result;
 		}
 		
@@ -553,18 +552,16 @@ namespace com.ralvedor.math.datamodel
 			int m;
 			double conc;
 			ArrayList indexes;
-			int line;
 			foreach (System.Object concKey in htOfConcentrations.Keys)
 			{
 				conc = (double)concKey;
 				indexes = (ArrayList) htOfConcentrations[conc];
 				foreach (int lineIndex in indexes)
 				{
-				    line = lineIndex;
-					replicatesByConcentration[line] = new int[indexes.Count];
+					replicatesByConcentration[lineIndex] = new int[indexes.Count];
 					m = 0;
 					foreach (int replicateIndex in indexes)
-						replicatesByConcentration[line][m++] = replicateIndex;
+						replicatesByConcentration[lineIndex][m++] = replicateIndex;
 				}
 			}
 			return replicatesByConcentration;

@@ -11,8 +11,7 @@ namespace com.ralvedor.math.datamodel
 
 		public override MinimizableNd getMinimizable()
 		{
-			SumOfSquaredErrorsMinimizable toReturn = new SumOfSquaredErrorsMinimizable(this);
-			return toReturn;
+			return new SumOfSquaredErrorsMinimizable(this);
 		}
 
 		/// <summary>
@@ -65,12 +64,11 @@ namespace com.ralvedor.math.datamodel
 
 			public virtual double f(double[] x)
 			{ 
-				int[] parameterMapI = getParameterMap();
-				int[] map         = parameterMapI;
+				int[] map = getParameterMap();
 
 				// With a map as long as the trial point, each x[i] is written to parameter slot
 				// map[i] and the rest keep their current values.
-				if (parameterMapI != null && map.Length == x.Length)
+				if (map != null && map.Length == x.Length)
 				{
 					double[] currentParms = enclosingInstance.getModelFunction().getParameters();
 					for (int i = 0; i < x.Length; i++)

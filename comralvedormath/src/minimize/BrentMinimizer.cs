@@ -162,7 +162,7 @@ namespace com.ralvedor.math.minimize
 			double x;
 			
 			double fu;
-			double fa = (double) func.f(ax), fc = (double) func.f(cx), fb = (double) func.f(bx);
+			double fa = func.f(ax), fc = func.f(cx), fb = func.f(bx);
 			// w and nw are the two extra points used for the parabola fit, with values v and vw.
 			// They start at the bracket ends.
 			double w = ax, nw = cx, v = fa, vw = fc;
@@ -184,7 +184,7 @@ namespace com.ralvedor.math.minimize
 			{
                 // Building a Bracket throws when bx lies outside [ax, cx]. That exception is
                 // turned into MinimizerException.
-                fireMinimizerEvent(new Minimizer1dInitializedEvent((Minimizer1d)this, new Bracket(new Interval(ax, cx), bx), fb));
+                fireMinimizerEvent(new Minimizer1dInitializedEvent(this, new Bracket(new Interval(ax, cx), bx), fb));
 			}
 			catch (Bracket.ValueNotInIntervalException ex)
 			{
@@ -229,7 +229,7 @@ namespace com.ralvedor.math.minimize
                         x = bx + d;
                         try
                         {
-                            fireMinimizerEvent(new Minimizer1dGoldenSectionStepEvent((Minimizer1d)this, new Bracket(new Interval(ax, cx), bx), fb));
+                            fireMinimizerEvent(new Minimizer1dGoldenSectionStepEvent(this, new Bracket(new Interval(ax, cx), bx), fb));
                         }
                         catch (Bracket.ValueNotInIntervalException ex)
                         {
@@ -253,7 +253,7 @@ namespace com.ralvedor.math.minimize
                         }
                         try
                         {
-                            fireMinimizerEvent(new Minimizer1dParabolicStepEvent((Minimizer1d)this, new Bracket(new Interval(ax, cx), bx), fb));
+                            fireMinimizerEvent(new Minimizer1dParabolicStepEvent(this, new Bracket(new Interval(ax, cx), bx), fb));
                         }
                         catch (Bracket.ValueNotInIntervalException ex)
                         {
@@ -268,7 +268,7 @@ namespace com.ralvedor.math.minimize
                     x = bx + d;
                     try
                     {
-                        fireMinimizerEvent(new Minimizer1dGoldenSectionStepEvent((Minimizer1d)this, new Bracket(new Interval(ax, cx), bx), fb));
+                        fireMinimizerEvent(new Minimizer1dGoldenSectionStepEvent(this, new Bracket(new Interval(ax, cx), bx), fb));
                     }
                     catch (Bracket.ValueNotInIntervalException ex)
                     {
@@ -276,7 +276,7 @@ namespace com.ralvedor.math.minimize
                     }
                 }
 
-				fu = (double) func.f(x);
+				fu = func.f(x);
                 incrementFunctionEvaluations();
 				// The trial point is better, so bx becomes one end of the narrowed bracket. The
 				// old best point shifts into w, and w shifts into nw.

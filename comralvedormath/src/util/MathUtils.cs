@@ -128,7 +128,7 @@ namespace com.ralvedor.math.util
 			// with n = 4: i = 5 gives floor 1, which is odd, so the result is 4 - 1 - 1 = 2. i =
 			// -1 gives floor -1, whose remainder -1 becomes 1 (odd), so the result is 4 - 3 - 1 =
 			// 0.
-			int oddness = ((int)Math.Floor((double)i / (double)n)) % 2;
+			int oddness = ((int)Math.Floor((double)i / n)) % 2;
 			oddness = oddness < 0 ? oddness + 2 : oddness;
 			int forward = 1 - oddness;
 			// This is a branch-free select, because forward and oddness are always 0/1

@@ -299,7 +299,7 @@ namespace com.ralvedor.math.util
 				throw new System.ArgumentException("Input array is null or is of size zero.");
 			}
 		
-			return sum(x) / (double)(x.Length);
+			return sum(x) / x.Length;
 		}
 	}
 

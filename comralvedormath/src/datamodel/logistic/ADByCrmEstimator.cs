@@ -34,8 +34,7 @@ namespace com.ralvedor.math.datamodel.logistic {
                     if (ads != null) {
                         // Parameters that were not found stay 0 in the array, but only the found
                         // ones are read back after Constrain.
-                        double[] uninitializedParameters = new double[5];
-                        double[] initialParameters = uninitializedParameters;
+                        double[] initialParameters = new double[5];
                         if (ads.Contains("a")) initialParameters[0] = (double)ads["a"];
                         if (ads.Contains("d")) initialParameters[3] = (double)ads["d"];
                         double[] constrainedParameters = curModel.Constrain(initialParameters);

@@ -60,16 +60,16 @@ namespace com.ralvedor.math.datamodel.logistic {
             return ad;
         }
         private Object estimateNearInfinityAymptote(ScalarDataset1d dataset, LogisticSlope slope) {
-            double max = (double)ScalarDataset1dOps.max(dataset).getY();
-            double min = (double)ScalarDataset1dOps.min(dataset).getY();
+            double max = ScalarDataset1dOps.max(dataset).getY();
+            double min = ScalarDataset1dOps.min(dataset).getY();
             // Pads by 10% of the range. For example, max 10 and min 0 give 11 on the high side and
             // -1 on the low side.
             if (slope == LogisticSlope.Up) return max + 0.10d * (max - min); else return min - 0.10d * (max - min);
         }
 
         private Object estimateNearZeroAsymptote(ScalarDataset1d dataset, LogisticSlope slope) {
-            double max = (double)ScalarDataset1dOps.max(dataset).getY();
-            double min = (double)ScalarDataset1dOps.min(dataset).getY();
+            double max = ScalarDataset1dOps.max(dataset).getY();
+            double min = ScalarDataset1dOps.min(dataset).getY();
             if (slope == LogisticSlope.Down) return max + 0.10d * (max - min); else return min - 0.10d * (max - min);
         }
 

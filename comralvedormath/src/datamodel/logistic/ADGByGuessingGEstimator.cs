@@ -114,7 +114,7 @@ namespace com.ralvedor.math.datamodel.logistic
 					// Geometric steps whose last value lands on GLo: with GLo 0.1 and count 4 the
 					// factor is about 0.562, giving 0.562, 0.316, 0.178, 0.1. A count of zero
 					// gives an infinite exponent but the loop then never runs.
-					gMultFactor = Math.Pow(GLo, 1.0 / (double)(GCountLessThanOne));
+					gMultFactor = Math.Pow(GLo, 1.0 / GCountLessThanOne);
 					for (i = 0, thisG = gMultFactor; i < GCountLessThanOne; i++, thisG *= gMultFactor)
 					{
 						ADG good = new ADG(ad.a, ad.d, thisG);
@@ -127,7 +127,7 @@ namespace com.ralvedor.math.datamodel.logistic
 
 					// Same stepping upward, ending exactly at GHi: 1.778, 3.162, 5.623, 10 for the
 					// defaults.
-					gMultFactor = Math.Pow(GHi, 1.0 / (double)(GCountGreaterThanOne));
+					gMultFactor = Math.Pow(GHi, 1.0 / GCountGreaterThanOne);
 					for (i = 0, thisG = gMultFactor; i < GCountGreaterThanOne; i++, thisG *= gMultFactor)
 					{
 						ADG good = new ADG(ad.a, ad.d, thisG);

@@ -54,7 +54,7 @@ namespace com.ralvedor.math.datamodel.logistic
 
 				// Math.Round uses banker's rounding, so 0.5 of 5 inputs (2.5) keeps 2; the clamp
 				// keeps fractions above 1 or below 0 in range.
-				int count = (int)Math.Round((double)(Inputs.Count) * Fraction);
+				int count = (int)Math.Round(Inputs.Count * Fraction);
 				count = Math.Max(0, Math.Min(count, Inputs.Count));
 				for (int i = 0; i < count; i++)
 					results.Add(sets[i]);

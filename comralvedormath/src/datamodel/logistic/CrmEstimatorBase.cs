@@ -45,7 +45,7 @@ namespace com.ralvedor.math.datamodel.logistic {
             if (dataset.getDataCount() <= 4) throw new LogisticModelException("At least 4 datapoints are required to estimate A, B, and D");
             // The comparator is taken from the first point, so the dataset must not be empty. The
             // count check above ensures this.
-            ScalarDataset1d orderedDataset = ScalarDataset1dOps.sort(dataset, ((ScalarDatapoint1d)dataset.getData()[0]).getXComparator());
+            ScalarDataset1d orderedDataset = ScalarDataset1dOps.sort(dataset, dataset.getData()[0].getXComparator());
             ScalarModelpoint1d[] curOrder = orderedDataset.getData();
             int pointEIndex = curOrder.Length - 1;
             int pointDIndex = curOrder.Length - 2;
@@ -92,7 +92,7 @@ namespace com.ralvedor.math.datamodel.logistic {
         /// </summary>
         protected CRM findNearZeroCRM(ScalarDataset1d dataset, LogisticSlope slope) {
             if (dataset.getDataCount() <= 4) throw new LogisticModelException("At least 4 datapoints are required to estimate A, B, and D");
-            ScalarDataset1d orderedDataset = ScalarDataset1dOps.sort(dataset, ((ScalarDatapoint1d)dataset.getData()[0]).getXComparator());
+            ScalarDataset1d orderedDataset = ScalarDataset1dOps.sort(dataset, dataset.getData()[0].getXComparator());
             ScalarModelpoint1d[] curOrder = orderedDataset.getData();
             int pointEIndex = 0;
             int pointDIndex = 1;

@@ -28,7 +28,7 @@ namespace com.ralvedor.math.datamodel.logistic
 		/// </summary>
 		public override double[] getInitialParameterEstimates() {
 			FivePLStartingPointEstimator abcdGestimator = new FivePLStartingPointEstimator();
-			abcdGestimator.Model = (SquaredErrorModel1d) this;
+			abcdGestimator.Model = this;
 			System.Collections.IList abcdGguesses = abcdGestimator.Estimate();
 			
 			EstimatorParameterSet estimatedParams = (EstimatorParameterSet) abcdGguesses[0];

@@ -19,7 +19,7 @@ namespace com.ralvedor.math.datamodel.logistic
 		/// </summary>
 		public override double[] getInitialParameterEstimates() {
 			FourPLStartingPointEstimator abcdEstimator = new FourPLStartingPointEstimator();
-			abcdEstimator.Model = (SquaredErrorModel1d) this;
+			abcdEstimator.Model = this;
 			System.Collections.IList abcdGuesses = abcdEstimator.Estimate();
 			EstimatorParameterSet estimatedParams = (EstimatorParameterSet) abcdGuesses[0];
 			ABCD abcdParams = new ABCD(((double)estimatedParams["a"]), ((double)estimatedParams["b"]), ((double)estimatedParams["c"]),

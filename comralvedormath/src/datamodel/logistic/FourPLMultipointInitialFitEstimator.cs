@@ -30,11 +30,11 @@ namespace com.ralvedor.math.datamodel.logistic
 
 			public object Clone()
 			{
-				FourPLMultipointInitialFitEstimator.ABCDSSE npt = (FourPLMultipointInitialFitEstimator.ABCDSSE)base.MemberwiseClone();
+				ABCDSSE copy = (ABCDSSE)MemberwiseClone();
 
-				npt.abcd = (this.abcd);
+				copy.abcd = abcd;
 				
-				return npt;
+				return copy;
 			}
 			
 			public override string ToString()

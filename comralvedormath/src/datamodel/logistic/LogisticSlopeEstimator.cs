@@ -41,7 +41,7 @@ namespace com.ralvedor.math.datamodel.logistic
 			throw new LogisticModelException("Can't determine the sign of b because the dataset is empty.");
 
 			double medianResponse = ScalarDataset1dOps.medianOverAllResponses(d);
-			ScalarDataset1d sortedSet = ScalarDataset1dOps.sort(d, ((ScalarDatapoint1d)d.getData()[0]).getXComparator() );
+			ScalarDataset1d sortedSet = ScalarDataset1dOps.sort(d, d.getData()[0].getXComparator() );
 			int pointIndex;
 			int numberOfPointsAboveA = 0;
 			int numberOfPointsBelowA = 0;
@@ -53,11 +53,11 @@ namespace com.ralvedor.math.datamodel.logistic
 			// 3 and the second 3 to 6; the middle point counts on both sides.
 			int indexHalf = (numberOfPoints%2 == 0) ? halfPoints : halfPoints+1;
 			for (pointIndex = 0; pointIndex<indexHalf; pointIndex++)
-				if (((ScalarDatapoint1d)points[pointIndex]).getY() > medianResponse)
+				if (points[pointIndex].getY() > medianResponse)
 					numberOfPointsBelowA++;
 				
 			for (pointIndex = halfPoints; pointIndex<numberOfPoints; pointIndex++)
-				if (((ScalarDatapoint1d)points[pointIndex]).getY() > medianResponse)
+				if (points[pointIndex].getY() > medianResponse)
 					numberOfPointsAboveA++;
 
 			LogisticSlope	slope = LogisticSlope.Unknown;
