@@ -38,16 +38,16 @@ namespace AssayXmlLoader
       /// <summary>
       /// Null until a subscriber is added; a validation event with no subscriber is passed over.
       /// </summary>
-      XmlLoader.XmlValidationEventHandler h;
+      XmlLoader.XmlValidationEventHandler validationHandlers;
       /// <summary>
       /// Forwards schema validation problems from the reader to subscribers as this library's own
       /// event type.
       /// </summary>
       void ValidationHandler(object sender, ValidationEventArgs args)
       {
-         if( h != null )
+         if( validationHandlers != null )
          {
-            h(sender, new XmlValidationEventArgs(args));
+            validationHandlers(sender, new XmlValidationEventArgs(args));
          }
       }
 
@@ -56,12 +56,12 @@ namespace AssayXmlLoader
          [MethodImpl(MethodImplOptions.Synchronized)]
          add
          {
-            h += value;
+            validationHandlers += value;
          }
          [MethodImpl(MethodImplOptions.Synchronized)]
          remove
          {
-            h -= value;
+            validationHandlers -= value;
          }
       }
 

@@ -341,9 +341,7 @@ namespace Logistic
 			// The codes out parameter here receives the dataset warnings, such as nonmonotonic
 			// responses. It is kept apart from the error codes.
 			modelCodes = make4PLModel(constraints, varianceModelParams, datapoints, out fourPLModel, out codes);
-			// controlCodes is always null at this point, so the control parameters are always
-			// checked.
-			controlCodes	= (controlCodes == null? detectErrorsInControlParameters(controlParams) : controlCodes);
+			controlCodes	= detectErrorsInControlParameters(controlParams);
 
 			codeList	= new ArrayList();
 			if (modelCodes!=null)
@@ -450,9 +448,7 @@ namespace Logistic
 
 			int[]		controlCodes	=	null;
 
-			// controlCodes is always null at this point, so the control parameters are always
-			// checked.
-			controlCodes	= (controlCodes == null? detectErrorsInControlParameters(controlParams) : controlCodes);
+			controlCodes	= detectErrorsInControlParameters(controlParams);
 
 			ArrayList	codeList	= new ArrayList();
 			if (modelCodes!=null)
