@@ -70,9 +70,9 @@ namespace com.ralvedor.math.datamodel.logistic
 			}
 		}
 
-		public ABCD ClipTo(ABCD paramsToCip)
+		public ABCD ClipTo(ABCD paramsToClip)
 		{
-			ABCD returnOne = new ABCD(a.Clip(paramsToCip.a), b.Clip(paramsToCip.b), c.Clip(paramsToCip.c), d.Clip(paramsToCip.d));
+			ABCD returnOne = new ABCD(a.Clip(paramsToClip.a), b.Clip(paramsToClip.b), c.Clip(paramsToClip.c), d.Clip(paramsToClip.d));
 			return returnOne;
 		}
 

@@ -27,10 +27,10 @@ namespace com.ralvedor.math.datamodel.logistic {
                     LogisticSlope slope = (LogisticSlope)curInput["slope"];
                     // These are boxed as object so calcAD can test for null, although the
                     // estimators shown always return a value.
-                    Object nearInfAsymptoteEst = estimateNearInfinityAymptote(curDataReduced, slope);
-                    Object nearZeroAymptoteEst = estimateNearZeroAsymptote(curDataReduced, slope);
+                    Object nearInfAsymptoteEst = estimateNearInfinityAsymptote(curDataReduced, slope);
+                    Object nearZeroAsymptoteEst = estimateNearZeroAsymptote(curDataReduced, slope);
                     bool inflection = LogisticUtilities.DetectInflectionPoint(curDataReduced, slope);
-                    AD ad = calcAD(nearZeroAymptoteEst, nearInfAsymptoteEst, inflection, slope);
+                    AD ad = calcAD(nearZeroAsymptoteEst, nearInfAsymptoteEst, inflection, slope);
                     // Constrain runs before the null check. calcAD never returns null, since it
                     // throws instead.
                     double[] constrainedParameters = curModel.Constrain(MakeParametersFromAd(ad));
@@ -59,7 +59,7 @@ namespace com.ralvedor.math.datamodel.logistic {
             }
             return ad;
         }
-        private Object estimateNearInfinityAymptote(ScalarDataset1d dataset, LogisticSlope slope) {
+        private Object estimateNearInfinityAsymptote(ScalarDataset1d dataset, LogisticSlope slope) {
             double max = ScalarDataset1dOps.max(dataset).getY();
             double min = ScalarDataset1dOps.min(dataset).getY();
             // Pads by 10% of the range. For example, max 10 and min 0 give 11 on the high side and

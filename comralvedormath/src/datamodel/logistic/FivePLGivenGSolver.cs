@@ -156,12 +156,12 @@ namespace com.ralvedor.math.datamodel.logistic
 
 			// The error is relative to the measured y, so a y of 0 makes the result infinite and
 			// the loop keeps going.
-			double legRealPoint0  = Math.Abs(p1.getY() - guessDataModel.f(p1.getX())) / Math.Abs(p1.getY());
-			double legRealPoint1  = Math.Abs(p2.getY() - guessDataModel.f(p2.getX())) / Math.Abs(p2.getY());
-			double legRealPoint2  = Math.Abs(p3.getY() - guessDataModel.f(p3.getX())) / Math.Abs(p3.getY());
-			double legRealPoint3  = Math.Abs(p4.getY() - guessDataModel.f(p4.getX())) / Math.Abs(p4.getY());
+			double relativeError0  = Math.Abs(p1.getY() - guessDataModel.f(p1.getX())) / Math.Abs(p1.getY());
+			double relativeError1  = Math.Abs(p2.getY() - guessDataModel.f(p2.getX())) / Math.Abs(p2.getY());
+			double relativeError2  = Math.Abs(p3.getY() - guessDataModel.f(p3.getX())) / Math.Abs(p3.getY());
+			double relativeError3  = Math.Abs(p4.getY() - guessDataModel.f(p4.getX())) / Math.Abs(p4.getY());
 
-			double returnOne = Math.Max(Math.Max(legRealPoint0, legRealPoint1), Math.Max(legRealPoint2, legRealPoint3));
+			double returnOne = Math.Max(Math.Max(relativeError0, relativeError1), Math.Max(relativeError2, relativeError3));
 
 			return returnOne;
 		}
